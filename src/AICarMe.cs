@@ -26,7 +26,7 @@ public class AICarMe : MonoBehaviour {
 
 		if (theAgent.remainingDistance <= 2f && theAgent.isActiveAndEnabled) {
 			countAs++;
-			if(countAs >= (pointsToLoop.Length-1)){
+			if(countAs >= pointsToLoop.Length){
 				countAs = 0;
 			}
 			targetObj = pointsToLoop[countAs];

@@ -8,8 +8,8 @@ public class BusAvatar : MonoBehaviour
 	void Start()
 	{
 		Debug.Log(PlayerPrefs.GetInt("BusNo")+"BusAvatar");
-		// Index is offset by one: BusNo 0 uses mat[1], so mat needs BusNo+2 entries.
-		bodyMesh.materials[0].SetTexture(0, mat[PlayerPrefs.GetInt("BusNo")+1].mainTexture );
+		// mat holds one material per bus number.
+		bodyMesh.materials[0].SetTexture(0, mat[PlayerPrefs.GetInt("BusNo")].mainTexture );
 	}
 
 	void Update () 

@@ -124,6 +124,10 @@ public class BusDetail : MonoBehaviour {
 			return;
 		}
 		int currentBusNumber = FindObjectOfType<UIROOT> ().GetBusShopIndex ();
+		if (isBusLock) {
+			ToastCannotUp ("UNLOCK BUS TO\n UPGRADE", busPrice [currentBusNumber] + (string.Empty));
+			return;
+		}
 		if (PlayerPrefs.GetInt ("Coins") >= damagePrice [GetDamageUp (currentBusNumber)]) {
 			Debug.Log ("Is This" + busPrice [currentBusNumber] + PlayerPrefs.GetInt ("Coins"));
 			DeductCurrency (damagePrice [GetDamageUp (currentBusNumber)], "Coins");

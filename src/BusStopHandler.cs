@@ -85,8 +85,8 @@ public class BusStopHandler : MonoBehaviour {
 		gameM.EnableFadeObj();
 		FindObjectOfType<PassengerHandler>().DisableAllPassenger();
 		gameM.ShowGainPoint(xpVal);
-		// XP is overwritten with this stop's value, not added to.
-		PlayerPrefs.SetInt("XP", xpVal);
+		// Each stop's XP adds to the level's total.
+		PlayerPrefs.SetInt("XP", PlayerPrefs.GetInt("XP") + xpVal);
 		if(FindObjectOfType<XPPoints>())
 		{
 			FindObjectOfType<XPPoints>().SetXP();

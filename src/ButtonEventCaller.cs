@@ -119,13 +119,18 @@ public class ButtonEventCaller : MonoBehaviour
 	void HideBanner()
 	{
 	}
+	// Each settings switch turns its value between "On" and "Off".
 	void Sound()
 	{
-	
+		PlayerPrefs.SetString("Sound", PlayerPrefs.GetString("Sound") == "On" ? "Off" : "On");
 	}
 
 	void Music()
 	{
-
+		PlayerPrefs.SetString("Music", PlayerPrefs.GetString("Music") == "On" ? "Off" : "On");
+		if(FindObjectOfType<UIROOT>())
+		{
+			FindObjectOfType<UIROOT>().OFFMusic();
+		}
 	}
 }

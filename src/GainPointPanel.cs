@@ -14,11 +14,11 @@ public class GainPointPanel : MonoBehaviour {
 	}
 	// Use this for initialization
 	void Start () {
+		StartCoroutine(PopUpMySelf());
 	}
 	
 	// Update is called once per frame
 	void Update () { 
-		StartCoroutine(PopUpMySelf());
 
 	}
 	

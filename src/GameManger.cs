@@ -146,6 +146,9 @@ public class GameManger : MonoBehaviour
 		// AchType unchanged.
 		UnlockAchIfAny();
 		yield return new WaitForSeconds(1);	
+		// The next level opens, and Home from the completed level returns to level selection.
+		PlayerPrefs.SetString("IsLevelLock" + (PlayerPrefs.GetInt("Level") + 1), "false");
+		PlayerPrefs.SetString("ComeFrom", "COM");
 		Application.LoadLevel("LevelCompleted");
 
 	}

@@ -146,8 +146,8 @@ private string[] nodeVal= new string[11];
 		CreateBanner();
 		
 		yield return new WaitForSeconds(2);
-		LoadAd(menu);
-		LoadAd(levelcom);
+		LoadAd("menu");
+		LoadAd("levelcom");
 
 		yield return new WaitForSeconds(2);
 	
@@ -158,6 +158,7 @@ private string[] nodeVal= new string[11];
 		
 		yield return new WaitForSeconds(10);
 		jNotificationNative.SetLocalNotification();
+		AddPushWoosh();
 		
 	}
 		
@@ -226,7 +227,7 @@ private string[] nodeVal= new string[11];
 	}
 
 	/// <summary>
-	/// There is no storepage case, and unknown values are ignored.
+	/// Unknown values are ignored.
 	/// </summary>
 	public void ShowAd(string at)
 	{
@@ -271,6 +272,11 @@ private string[] nodeVal= new string[11];
 			case "upgradepage":
 			
 			SendMessage("Show" + upgradepage,SendMessageOptions.DontRequireReceiver );
+			break;
+			
+			case "storepage":
+			
+			SendMessage("Show" + storepage,SendMessageOptions.DontRequireReceiver );
 			break;
 		}
 	}

@@ -11,6 +11,8 @@ public class SplashLoader : MonoBehaviour {
 		bg.pixelInset = new Rect (0, 0, Screen.width, Screen.height);
 		StartCoroutine (LoadMenu());
 		PlayerPrefs.SetString ("ComeFrom", "Null");
+		// Level 1 is open from the start; finishing a level opens the next.
+		PlayerPrefs.SetString ("IsLevelLock1", "false");
 	}
 
 	IEnumerator LoadMenu(){

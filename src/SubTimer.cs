@@ -53,7 +53,9 @@ public class SubTimer : MonoBehaviour
         {
             // The saved string is parsed with the current culture, the same one ToString used when
             // saving it.
-            var timeLeft = Convert.ToDateTime(PlayerPrefs.GetString(prefString)) - System.DateTime.Now;
+            // A fresh install has no saved time, so its reward is due at once.
+            string savedTime = PlayerPrefs.GetString(prefString);
+            var timeLeft = (savedTime == "" ? DateTime.MinValue : Convert.ToDateTime(savedTime)) - System.DateTime.Now;
             if (timeLeft.TotalSeconds <= 0)
             {
                 // With restart on, the next deadline is saved before the reward fires, so the next
@@ -75,10 +77,15 @@ public class SubTimer : MonoBehaviour
             }
             else
             {
-                // Under one day only minutes and seconds show, so 1h05m20s left displays as 05:20.
+                // Under one day the hours show when there are any, so 1h05m20s left displays as
+                // 01:05:20 and 5m20s as 05:20.
                 if (timeLeft.Days > 0)
                 {
                     return timeLeft.Days.ToString() + " Days";
+                }
+                else if (timeLeft.Hours > 0)
+                {
+                    return String.Format("{0:00}:{1:00}:{2:00}", timeLeft.Hours, timeLeft.Minutes, timeLeft.Seconds);
                 }
                 else
                 {
