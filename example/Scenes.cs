@@ -40,7 +40,7 @@ public static class Scenes
 		small.packageId = "com.example.busgame";
 		small.smallBannerTexture = Obj("SmallBanner", 0, 0, 0, banner);
 		small.smallBannerTexture.AddComponent<GUITexture>();
-		GameObject close = Obj("SmallBannerClose", 0.2f, 0.3f, 0, banner);
+		GameObject close = Obj("SmallBannerClose", 0.18f, 0.28f, 0, banner);
 		small.closeGui = close.AddComponent<GUITexture>();
 		close.SetActive(false);
 	}

@@ -21,5 +21,4 @@ public class NotEnoughtPanel : PopupPanel {
 		priceTxt.text = price;
 		availTxt.text = avail;
 	}
-
 }
