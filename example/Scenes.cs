@@ -64,6 +64,13 @@ public static class Scenes
 		Button("Achievements", menu, -5, -1, "ShowAch");
 		Button("Leaderboard", menu, -5, -2, "ShowLead");
 		Button("MoreGames", menu, -5, -3, "MoreApp");
+		// Two parts that do not slide: a backdrop that fades and a title that its Animator plays.
+		GameObject backdrop = Obj("MenuBackdrop", 0, 0, 1, menu);
+		backdrop.AddComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
+		backdrop.AddComponent<JUIAnimation>().animationType = JUIAnimation.AnimationType.FadeIn;
+		GameObject title = Obj("MenuTitle", 0, 3.5f, 0, menu);
+		title.AddComponent<Animator>();
+		title.AddComponent<JUIAnimation>().animationType = JUIAnimation.AnimationType.animatorIn;
 
 		GameObject settings = ui.settinObj = Page("SettingsPage", 0, 0);
 		Button("Music", settings, -2, 1, "Music");

@@ -38,6 +38,21 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void Each_part_of_a_page_plays_only_its_own_pair()
+	{
+		Run("wait 5");
+		GameObject backdrop = GameObject.Find("MenuBackdrop");
+		Animator title = GameObject.Find("MenuTitle").GetComponent<Animator>();
+		Assert.Equal(1f, backdrop.GetComponent<SpriteRenderer>().color.a);
+		Assert.Equal(1, title.GetInteger("Index"));
+		Assert.Equal(1f, backdrop.transform.localPosition.z);
+		Run("tap Settings", "wait 1");
+		Assert.Equal(0f, backdrop.GetComponent<SpriteRenderer>().color.a);
+		Assert.Equal(0, title.GetInteger("Index"));
+		Assert.True(Shown("Music"));
+	}
+
+	[Fact]
 	public void Escape_closes_an_open_popup_before_it_changes_page()
 	{
 		ToBusSelection();

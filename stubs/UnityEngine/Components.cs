@@ -117,7 +117,7 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public readonly int width, height;
+		readonly int width, height;
 		readonly Color[] pixels;
 
 		/// <summary>Blank (clear) until painted.</summary>
