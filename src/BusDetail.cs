@@ -174,7 +174,7 @@ public class BusDetail : MonoBehaviour {
 	public void UnlockSecondBus(){
 		int currentBusNumber = FindObjectOfType<UIROOT> ().GetBusShopIndex ();
 		Debug.Log ("Is This" + busPrice [currentBusNumber] + PlayerPrefs.GetInt ("Gems"));
-		DeductCurrency (speedPrice [GetSpeedUp (currentBusNumber)], "Gems");
+		DeductCurrency (busPrice [currentBusNumber], "Gems");
 		ToastMsg ("YOU HAVE SUCCESFULLY\nUNLOCK THE BUS");
 		FindObjectOfType<CurrencyPanel> ().UpdateCurrency ();
 		PlayerPrefs.SetString ("IsBusLock2", "false");
@@ -184,7 +184,7 @@ public class BusDetail : MonoBehaviour {
 	public void UnlockThirdBus(){
 		int currentBusNumber = FindObjectOfType<UIROOT> ().GetBusShopIndex ();
 		Debug.Log ("Is This" + busPrice [currentBusNumber] + PlayerPrefs.GetInt ("Gems"));
-		DeductCurrency (speedPrice [GetSpeedUp (currentBusNumber)], "Gems");
+		DeductCurrency (busPrice [currentBusNumber], "Gems");
 		ToastMsg ("YOU HAVE SUCCESFULLY\nUNLOCK THE BUS");
 		FindObjectOfType<CurrencyPanel> ().UpdateCurrency ();
 		PlayerPrefs.SetString ("IsBusLock3", "false");
@@ -271,7 +271,7 @@ public class BusDetail : MonoBehaviour {
 	}
 
 	void ToastCannotUp(string msg, string busCost){
-		if (!toastPanel) {
+		if (!toastPanelCp) {
 			toastPanelCp = Instantiate (toastPanelCPPref);
 			JUIAnimation[] animsCp = toastPanelCp.GetComponentsInChildren<JUIAnimation> ();
 			foreach (JUIAnimation anim in animsCp) {

@@ -110,6 +110,9 @@ public class JAdColony : MonoBehaviour {
 		if(GameObject.Find("StoreGems(Clone)")){
 			PlayerPrefs.SetInt("Gems",PlayerPrefs.GetInt("Gems")+1);
 		}
+		if(FindObjectOfType<CurrencyPanel>()){
+			FindObjectOfType<CurrencyPanel>().UpdateCurrency();
+		}
 	}
 
 

@@ -382,6 +382,7 @@ public class UIROOT : MonoBehaviour
 		DeTweenPage(MenuObj);
 		TweenPage(storeObj);
 		TweenPage(currencyObj);
+		UpdateCurrency();
 		HideBanner();
 	}
 
@@ -473,6 +474,7 @@ public class UIROOT : MonoBehaviour
 			DeTweenPage(selectionObj);
 			ScrollRect.GetComponent<UnityEngine.UI.ScrollRect>().horizontal = false;
 			TweenPage(currencyObj);
+			UpdateCurrency();
 			StartCoroutine(DisableAndEnableBusCam(true, 0f));
 			TweenPage(busselectionObj);
 			CheckBusIndex();

@@ -47,6 +47,8 @@ public class BusShopTests : GameTest
 		Assert.Equal("false", PlayerPrefs.GetString("IsBusLock3"));
 		Assert.Contains("JGameServices.UnlockForRating", Host.Log);
 		Assert.True(Shown("PlayBtn"));
+		Assert.Equal(0, PlayerPrefs.GetInt("Gems"));
+		Assert.Equal("0", Text("GemsText"));
 	}
 
 	[Fact]
@@ -76,8 +78,8 @@ public class BusShopTests : GameTest
 		Assert.Equal("40", Text("CUCost"));
 		Run("tap CannotUpgradeOK", "wait 1.5");
 		Assert.Null(Object.FindObjectOfType<CannotUpgradePanel>());
-		Run("tap UpgradeSpeed", "wait 0.5");
-		Assert.NotNull(Object.FindObjectOfType<CannotUpgradePanel>());
+		Run("tap UpgradeSpeed", "tap UpgradeSpeed", "wait 0.5");
+		Assert.Single(Object.FindObjectsOfType<CannotUpgradePanel>());
 		Assert.Equal(1000, PlayerPrefs.GetInt("Coins"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Bus4DamageUp") + PlayerPrefs.GetInt("Bus4SpeedUp"));
 	}

@@ -20,6 +20,8 @@ public class RewardTests : GameTest
 		Assert.Equal(20, PlayerPrefs.GetInt("Coins"));
 		Assert.Equal("Next Loot Will Be After \n2 HOURS", Text("ToastText"));
 		Assert.StartsWith("01:59:5", Text("BonusTimer"));
+		Run("tap ToastOK", "wait 1.5", "key Escape", "wait 1", "tap Play", "wait 1", "tap 1", "wait 1");
+		Assert.Equal("20", Text("CoinsText"));
 	}
 
 	[Fact]
@@ -40,8 +42,10 @@ public class RewardTests : GameTest
 		Run("tap Store", "wait 1", "tap Diamonds", "wait 1", "tap StoreGemsVideo");
 		Assert.Equal(1, PlayerPrefs.GetInt("Gems"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Coins"));
+		Assert.Equal("1", Text("GemsText"));
 		Run("tap StoreGemsClose", "wait 1.5", "tap ArrowBack", "wait 2.5", "tap Coins", "wait 1", "tap StoreCoinsVideo");
 		Assert.Equal(100, PlayerPrefs.GetInt("Coins"));
+		Assert.Equal("100", Text("CoinsText"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Gems"));
 	}
 }
