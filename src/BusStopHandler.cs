@@ -85,7 +85,7 @@ public class BusStopHandler : MonoBehaviour {
 		gameM.EnableFadeObj();
 		FindObjectOfType<PassengerHandler>().DisableAllPassenger();
 		gameM.ShowGainPoint(xpVal);
-		// Each stop's XP adds to the level's total.
+		// Each stop's XP adds to the player's saved total.
 		PlayerPrefs.SetInt("XP", PlayerPrefs.GetInt("XP") + xpVal);
 		if(FindObjectOfType<XPPoints>())
 		{

@@ -42,7 +42,8 @@ public class JAdColony : MonoBehaviour {
 			// followed by any other zone IDs defined
 			"YOUR_ADCOLONY_ZONE_ID_1",
 			"YOUR_ADCOLONY_ZONE_ID_2",
-			"YOUR_ADCOLONY_ZONE_ID_3"
+			"YOUR_ADCOLONY_ZONE_ID_3",
+			"YOUR_ADCOLONY_ZONE_ID_4"
 		);				
 	}
 	
@@ -62,7 +63,9 @@ public class JAdColony : MonoBehaviour {
 		Debug.Log("On Video Finished");
 	    // Reconfigures AdColony 2 seconds later through LoadAd, which reruns Initialize.
 	    Invoke("LoadAd",2);
-		GiveSomeReward();
+		if (ad_was_shown) {
+			GiveSomeReward();
+		}
 	}
 	
 	public  void PlayV4VCAd (string zoneID, bool prePopup, bool postPopup) {

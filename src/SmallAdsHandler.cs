@@ -46,7 +46,7 @@ public class SmallAdsHandler : MonoBehaviour {
 				TakeRandomId();
 			}
 			node2 = xmlDoc.SelectNodes("GameName/"+packageId) [0];
-			shouldShowS = node2.Attributes.GetNamedItem("shouldShow").Value;
+			shouldShowS = node2 != null ? node2.Attributes.GetNamedItem("shouldShow").Value : "false";
 			if(appId1 != packageId && shouldShowS == "true"){
 				StartCoroutine (LoadTexture (smallBannerTexture, comImageLink + appId1 + "Banner.jpg"));
 			}
@@ -73,7 +73,7 @@ public class SmallAdsHandler : MonoBehaviour {
 				TakeRandomId();
 			}
 			node2 = xmlDoc.SelectNodes("GameName/"+packageId) [0];
-			shouldShowS = node2.Attributes.GetNamedItem("shouldShow").Value;
+			shouldShowS = node2 != null ? node2.Attributes.GetNamedItem("shouldShow").Value : "false";
 			if(appId1 != packageId && shouldShowS == "true"){
 				StartCoroutine (LoadTexture (smallBannerTexture, comImageLink + appId1 + "Banner.jpg"));
 			}
@@ -82,7 +82,7 @@ public class SmallAdsHandler : MonoBehaviour {
 	}
 
 	void TakeRandomId(){
-		int rand = UnityEngine.Random.Range (1, 8);
+		int rand = UnityEngine.Random.Range (1, 9);
 		switch (rand) {
 		case 1:
 			appId1 = node1.Attributes.GetNamedItem("appId1").Value;

@@ -37,6 +37,12 @@ public class UIROOT : MonoBehaviour
 	/// </summary>
 	private string currentPage;
 
+	/// <summary>
+	/// Counts the pages opened by a tap, so that a delayed step back does not overwrite a page
+	/// opened while it waits.
+	/// </summary>
+	private int pagesOpened;
+
 	public AudioSource bgmusic;
 
 	public GameObject storePanelDPref;
@@ -347,14 +353,22 @@ public class UIROOT : MonoBehaviour
 
 	private IEnumerator setCurrentPageWithDelay(string s)
 	{
+		int opened = pagesOpened;
 		yield return new WaitForSeconds(0.25f);
-		currentPage = s;
+		if (pagesOpened == opened)
+		{
+			currentPage = s;
+		}
 	}
 
 	private IEnumerator DisableAndEnableBusCam(bool val, float timedelay)
 	{
 		yield return new WaitForSeconds(timedelay);
-		busselectionCam.SetActive(val);
+		// Bus selection opened again during the wait keeps its camera on.
+		if (val || currentPage != "BusSelection")
+		{
+			busselectionCam.SetActive(val);
+		}
 	}
 
 	private void TweenMenu()
@@ -369,6 +383,7 @@ public class UIROOT : MonoBehaviour
 	{
 		HideBanner();
 		currentPage = "Settting";
+		pagesOpened++;
 		DeTweenPage(MenuObj);
 		TweenPage(settinObj);
 	}
@@ -379,6 +394,7 @@ public class UIROOT : MonoBehaviour
 		shopIndex = 0;
 		CheckIndex();
 		currentPage = "Store";
+		pagesOpened++;
 		DeTweenPage(MenuObj);
 		TweenPage(storeObj);
 		TweenPage(currencyObj);
@@ -443,6 +459,7 @@ public class UIROOT : MonoBehaviour
 	{
 		ScrollRect.GetComponent<UnityEngine.UI.ScrollRect>().horizontal = true;
 		currentPage = "Selection";
+		pagesOpened++;
 		// The first entry has countNo 0 and shows the regular ad. The big ad appears from the
 		// second entry on, once.
 		if (countNo >= 1 && !isShowed)
@@ -471,6 +488,7 @@ public class UIROOT : MonoBehaviour
 			// Bus selection always starts again at bus 1.
 			busShopIndex = 1;
 			currentPage = "BusSelection";
+			pagesOpened++;
 			DeTweenPage(selectionObj);
 			ScrollRect.GetComponent<UnityEngine.UI.ScrollRect>().horizontal = false;
 			TweenPage(currencyObj);

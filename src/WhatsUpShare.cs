@@ -68,7 +68,7 @@ public class WhatsUpShare : MonoBehaviour {
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "Play The Best Ball Game");
 			
 			// Say that this needs a type
-			intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+			intentObject.Call<AndroidJavaObject>("setType", "image/png");
 			
 			// Get the current unity activity
 			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");

@@ -7,8 +7,6 @@ public class XPPoints : MonoBehaviour
 
 	private void Start()
 	{
-		// The stored XP is zeroed here, so the label always starts at 0.
-		PlayerPrefs.SetInt("XP", 0);
 		theXpText = GetComponent<Text>();
 		SetXP();
 	}

@@ -79,6 +79,7 @@ public class LevelTests : GameTest
 		Assert.True(Shown("PlayBtn"));
 		Run("tap PlayBtn", "wait 1");
 		Assert.NotNull(GameObject.Find("Level2"));
+		Assert.Equal("XP POINT : 150", XPLabel);
 	}
 
 	[Fact]

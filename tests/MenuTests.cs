@@ -26,6 +26,8 @@ public class MenuTests : GameTest
 		Assert.True(Shown("Diamonds") && Shown("CoinsText"));
 		Run("key Escape", "wait 1", "tap Play", "wait 1", "tap 1", "wait 1");
 		Assert.True(Shown("PlayBtn"));
+		Run("key Escape", "wait 0.1", "tap 1", "wait 1");
+		Assert.True(Object.FindObjectOfType<UIROOT>().busselectionCam.activeSelf);
 		Run("key Escape", "wait 1");
 		Assert.True(Shown("1"));
 		Assert.False(Shown("PlayBtn"));

@@ -47,5 +47,7 @@ public class RewardTests : GameTest
 		Assert.Equal(100, PlayerPrefs.GetInt("Coins"));
 		Assert.Equal("100", Text("CoinsText"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Gems"));
+		AdColony.OnVideoFinished(false);
+		Assert.Equal(100, PlayerPrefs.GetInt("Coins"));
 	}
 }
