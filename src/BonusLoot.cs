@@ -84,7 +84,7 @@ public class BonusLoot : MonoBehaviour {
 		{
 			if(CoinsAnimationPref)
 			{
-				GameObject coinObj = (GameObject) Instantiate(CoinsAnimationPref);
+				GameObject coinObj = Instantiate(CoinsAnimationPref);
 				coinObj.SetActive(true);
 				coinObj.transform.parent = transform;
 				Destroy(coinObj, 0.35f);
@@ -117,7 +117,7 @@ public class BonusLoot : MonoBehaviour {
 		// one is gone.
 		if(!toastPanel)
 		{
-			toastPanel = (GameObject) Instantiate(toastPanelPref);
+			toastPanel = Instantiate(toastPanelPref);
 			JUIAnimation[] tweenPart  = toastPanel.GetComponentsInChildren<JUIAnimation>();
 			foreach(JUIAnimation JUIAnimation in tweenPart)
 				JUIAnimation.StartAnimationWithParam(JUIAnimation.AnimationType.EnterNavBar);

@@ -79,7 +79,7 @@ public class FreeLoot : MonoBehaviour {
 		while(i < noOfCoinsToLoad)
 		{
 			// CoinsAnimationPref must be set. Each coin is removed after 0.35 s.
-			GameObject coinObj = (GameObject) Instantiate(CoinsAnimationPref);
+			GameObject coinObj = Instantiate(CoinsAnimationPref);
 			coinObj.SetActive(true);
 			coinObj.transform.parent = transform;
 			Destroy(coinObj, 0.35f);
@@ -114,7 +114,7 @@ public class FreeLoot : MonoBehaviour {
 		// Only one toast at a time. A destroyed panel reads as null.
 		if(!toastPanel)
 		{
-			toastPanel = (GameObject) Instantiate(toastPanelPref);
+			toastPanel = Instantiate(toastPanelPref);
 			JUIAnimation[] tweenPart  = toastPanel.GetComponentsInChildren<JUIAnimation>();
 			foreach(JUIAnimation JUIAnimation in tweenPart)
 				JUIAnimation.StartAnimationWithParam(JUIAnimation.AnimationType.EnterNavBar);

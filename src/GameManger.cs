@@ -89,7 +89,7 @@ public class GameManger : MonoBehaviour
 
     public void ShowGainPoint(int xpVal)
     {
-        GameObject gainpoint = (GameObject)Instantiate(prefGainPoint);
+        GameObject gainpoint = Instantiate(prefGainPoint);
         gainpoint.GetComponent<GainPointPanel>().SetXpText(xpVal +" XP");
     }
 
@@ -103,7 +103,7 @@ public class GameManger : MonoBehaviour
 		// The failed panel is reused if already present, and only its entry animation replays.
 		if(levelfailed ==null)
 		{
-        	levelfailed = (GameObject)Instantiate(levelFailedPref);
+        	levelfailed = Instantiate(levelFailedPref);
 		}
 
 			JUIAnimation[] tweenPart  = levelfailed.GetComponentsInChildren<JUIAnimation>();
@@ -116,7 +116,7 @@ public class GameManger : MonoBehaviour
         if (FindObjectOfType<PausePage>() == null)
         {
 
-            GameObject pageObj = (GameObject)Instantiate(prefPausePage);
+            GameObject pageObj = Instantiate(prefPausePage);
 			pauseBtn.GetComponent<UnityEngine.UI.Image>().enabled =false;
  			
 			// timeScale 0 also freezes WaitForSeconds and Invoke, so stop timers and level

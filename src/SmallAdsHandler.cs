@@ -146,8 +146,8 @@ public class SmallAdsHandler : MonoBehaviour {
 
 	void GuiTextureSizer(GUITexture guitextureName, float textureWidth, float textureHeight)
 	{
-		guitextureName.pixelInset = new Rect(0,0, Screen.width * ((float) textureWidth/buildTexPageWidth), 
-		                                     Screen.height * ((float) textureHeight/buildTexPageHeight));
+		guitextureName.pixelInset = new Rect(0,0, Screen.width * (textureWidth/buildTexPageWidth), 
+		                                     Screen.height * (textureHeight/buildTexPageHeight));
 	}
 
 	void Update(){

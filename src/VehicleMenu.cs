@@ -11,7 +11,7 @@ public class VehicleMenu : MonoBehaviour {
 
 	public void SpawnVehicle(int vehicleNo)
 	{
-		GameObject vehicle = (GameObject)Instantiate(vehicles[vehicleNo]);
+		GameObject vehicle = Instantiate(vehicles[vehicleNo]);
 		vehicle.transform.position = spawnPoint.position;
 	}
 }
