@@ -67,8 +67,8 @@ public class BusDetail : MonoBehaviour {
 			sStr = speedNo.ToString ();
 			speedUpgradeBtn.SetActive (true);
 		}
-		damagePricetext.text = dStr + string.Empty;
-		speedPricetext.text = sStr + string.Empty;
+		damagePricetext.text = dStr;
+		speedPricetext.text = sStr;
 		SetColorForLastBarSpeed (busNo);
 		SetColorForLastBarDam (busNo);
 
@@ -125,7 +125,7 @@ public class BusDetail : MonoBehaviour {
 		}
 		int currentBusNumber = FindObjectOfType<UIROOT> ().GetBusShopIndex ();
 		if (isBusLock) {
-			ToastCannotUp ("UNLOCK BUS TO\n UPGRADE", busPrice [currentBusNumber] + (string.Empty));
+			ToastCannotUp ("UNLOCK BUS TO\n UPGRADE", busPrice [currentBusNumber].ToString ());
 			return;
 		}
 		if (PlayerPrefs.GetInt ("Coins") >= damagePrice [GetDamageUp (currentBusNumber)]) {
@@ -136,7 +136,7 @@ public class BusDetail : MonoBehaviour {
 			SetDamageUp (currentBusNumber);
 			SetDetail (currentBusNumber);
 		} else {
-			ToastMsgNotEnough("NOT ENOUGH COINS", "COST", ": " + damagePrice[GetDamageUp (currentBusNumber)] + (string.Empty), ": " + PlayerPrefs.GetInt ("Coins") + (string.Empty));
+			ToastMsgNotEnough("NOT ENOUGH COINS", "COST", ": " + damagePrice[GetDamageUp (currentBusNumber)], ": " + PlayerPrefs.GetInt ("Coins"));
 			Debug.Log ("Not Enough Diamond");
 		}
 	}
@@ -147,7 +147,7 @@ public class BusDetail : MonoBehaviour {
 		}
 		int currentBusNumber = FindObjectOfType<UIROOT> ().GetBusShopIndex ();
 		if (isBusLock) {
-			ToastCannotUp ("UNLOCK BUS TO\n UPGRADE", busPrice [currentBusNumber] + (string.Empty));
+			ToastCannotUp ("UNLOCK BUS TO\n UPGRADE", busPrice [currentBusNumber].ToString ());
 			return;
 		}
 		if (PlayerPrefs.GetInt ("Coins") >= speedPrice [GetSpeedUp (currentBusNumber)]) {
@@ -158,7 +158,7 @@ public class BusDetail : MonoBehaviour {
 			SetSpeedUp (currentBusNumber);
 			SetDetail (currentBusNumber);
 		} else {
-			ToastMsgNotEnough("NOT ENOUGH COINS", "COST", ": " + speedPrice[GetSpeedUp (currentBusNumber)] + (string.Empty), ": " + PlayerPrefs.GetInt ("Coins") + (string.Empty));
+			ToastMsgNotEnough("NOT ENOUGH COINS", "COST", ": " + speedPrice[GetSpeedUp (currentBusNumber)], ": " + PlayerPrefs.GetInt ("Coins"));
 			Debug.Log ("Not Enough Diamond");
 		}
 	}
@@ -205,13 +205,13 @@ public class BusDetail : MonoBehaviour {
 			PlayerPrefs.SetString ("IsBusLock" + currentBusNumber, "false");
 			CheckBusLock (currentBusNumber);
 		} else {
-			ToastMsgNotEnough("NOT ENOUGH DIAMOND", "COST", ": " + busPrice[currentBusNumber] + (string.Empty), ": " +  PlayerPrefs.GetInt ("Gems") + (string.Empty));
+			ToastMsgNotEnough("NOT ENOUGH DIAMOND", "COST", ": " + busPrice[currentBusNumber], ": " +  PlayerPrefs.GetInt ("Gems"));
 			Debug.Log ("Not Enough Diamond");
 		}
 	}
 
 	void SetBusPrice(int busNo){
-		busPriceText.text = busPrice [busNo] + (string.Empty);
+		busPriceText.text = busPrice [busNo].ToString ();
 	}
 
 

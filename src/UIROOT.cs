@@ -157,7 +157,7 @@ public class UIROOT : MonoBehaviour
 		{
 			jGoogleAnalytics.SendView("Menu");
 			jGoogleAnalytics.SetKey("SCREEN", "Menu");
-			jGoogleAnalytics.SendEvent("Level", string.Empty + PlayerPrefs.GetInt("Level"), "At MENU");
+			jGoogleAnalytics.SendEvent("Level", PlayerPrefs.GetInt("Level").ToString(), "At MENU");
 		}
 	}
 
