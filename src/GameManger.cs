@@ -29,8 +29,7 @@ public class GameManger : MonoBehaviour
         LoadLevel();
         // StopPickUp is zeroed on every scene load, including retries.
         ResetPref();
-        BusStopHandler[] stops = FindObjectsOfType<BusStopHandler>();
-        NoOfStopToGo = stops.Length;
+        NoOfStopToGo = FindObjectsOfType<BusStopHandler>().Length;
         theVehicleSpawner = FindObjectOfType<VehicleMenu>();
         Invoke("LoadStuff", 0.25f);
         // The fade object stays up for 0.5 s, covering the vehicle spawn at 0.25 s.
