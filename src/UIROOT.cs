@@ -109,49 +109,49 @@ public class UIROOT : MonoBehaviour
 
 	private void SignIn()
 	{
-		if (UnityEngine.Object.FindObjectOfType<JGameServices>())
+		if (FindObjectOfType<JGameServices>())
 		{
-			UnityEngine.Object.FindObjectOfType<JGameServices>().SignIn();
+			FindObjectOfType<JGameServices>().SignIn();
 		}
 	}
 
 	private void ShowAch()
 	{
-		if (UnityEngine.Object.FindObjectOfType<JGameServices>())
+		if (FindObjectOfType<JGameServices>())
 		{
-			UnityEngine.Object.FindObjectOfType<JGameServices>().showAchievementsUI();
+			FindObjectOfType<JGameServices>().showAchievementsUI();
 		}
 	}
 
 	private void ShowLead()
 	{
-		if (UnityEngine.Object.FindObjectOfType<JGameServices>())
+		if (FindObjectOfType<JGameServices>())
 		{
-			UnityEngine.Object.FindObjectOfType<JGameServices>().showLeaderBoard();
+			FindObjectOfType<JGameServices>().showLeaderBoard();
 		}
 	}
 
 	private void ShowBanner()
 	{
-		if (UnityEngine.Object.FindObjectOfType<JAdController>())
+		if (FindObjectOfType<JAdController>())
 		{
-			UnityEngine.Object.FindObjectOfType<JAdController>().ShowBanner();
+			FindObjectOfType<JAdController>().ShowBanner();
 		}
 	}
 
 	private void HideBanner()
 	{
-		if (UnityEngine.Object.FindObjectOfType<JAdController>())
+		if (FindObjectOfType<JAdController>())
 		{
-			UnityEngine.Object.FindObjectOfType<JAdController>().HideBanner();
+			FindObjectOfType<JAdController>().HideBanner();
 		}
 	}
 
 	private void SendDataToGoogle()
 	{
-		if (UnityEngine.Object.FindObjectOfType<JGoogleAnalytics>())
+		if (FindObjectOfType<JGoogleAnalytics>())
 		{
-			jGoogleAnalytics = UnityEngine.Object.FindObjectOfType<JGoogleAnalytics>();
+			jGoogleAnalytics = FindObjectOfType<JGoogleAnalytics>();
 		}
 		if (jGoogleAnalytics)
 		{
@@ -166,9 +166,9 @@ public class UIROOT : MonoBehaviour
 		// Waits a random time between xval and yval seconds. With 0 and 0.45 the ad appears within
 		// half a second.
 		yield return new WaitForSeconds(UnityEngine.Random.Range(xval, yval));
-		if (UnityEngine.Object.FindObjectOfType<JAdController>())
+		if (FindObjectOfType<JAdController>())
 		{
-			UnityEngine.Object.FindObjectOfType<JAdController>().ShowAd(at);
+			FindObjectOfType<JAdController>().ShowAd(at);
 		}
 	}
 
@@ -199,9 +199,9 @@ public class UIROOT : MonoBehaviour
 
 	private void ShowMoreGame()
 	{
-		if (UnityEngine.Object.FindObjectOfType<JAdController>())
+		if (FindObjectOfType<JAdController>())
 		{
-			UnityEngine.Object.FindObjectOfType<JAdController>().OpenMoreGame();
+			FindObjectOfType<JAdController>().OpenMoreGame();
 		}
 	}
 
@@ -220,21 +220,21 @@ public class UIROOT : MonoBehaviour
 	{
 		// Unlocks after a fixed 5-second wait. Nothing from the store page is read first.
 		yield return new WaitForSeconds(5f);
-		if (UnityEngine.Object.FindObjectOfType<BusDetail>())
+		if (FindObjectOfType<BusDetail>())
 		{
-			UnityEngine.Object.FindObjectOfType<BusDetail>().UnlockThirdBus();
+			FindObjectOfType<BusDetail>().UnlockThirdBus();
 		}
-		if (UnityEngine.Object.FindObjectOfType<JGameServices>())
+		if (FindObjectOfType<JGameServices>())
 		{
-			UnityEngine.Object.FindObjectOfType<JGameServices>().UnlockForRating();
+			FindObjectOfType<JGameServices>().UnlockForRating();
 		}
 	}
 
 	private void ShareToUnlock()
 	{
-		if (UnityEngine.Object.FindObjectOfType<JFacebook>())
+		if (FindObjectOfType<JFacebook>())
 		{
-			UnityEngine.Object.FindObjectOfType<JFacebook>().PostMsgForBus();
+			FindObjectOfType<JFacebook>().PostMsgForBus();
 		}
 	}
 
@@ -243,9 +243,9 @@ public class UIROOT : MonoBehaviour
 	/// </summary>
 	public void OnCallBackBusUnlock()
 	{
-		if (UnityEngine.Object.FindObjectOfType<BusDetail>())
+		if (FindObjectOfType<BusDetail>())
 		{
-			UnityEngine.Object.FindObjectOfType<BusDetail>().UnlockSecondBus();
+			FindObjectOfType<BusDetail>().UnlockSecondBus();
 		}
 	}
 
@@ -255,29 +255,29 @@ public class UIROOT : MonoBehaviour
 	/// </summary>
 	private void BackToPrevious()
 	{
-		if (UnityEngine.Object.FindObjectOfType<ToostPanel>())
+		if (FindObjectOfType<ToostPanel>())
 		{
-			UnityEngine.Object.FindObjectOfType<ToostPanel>().ExitPanel();
+			FindObjectOfType<ToostPanel>().ExitPanel();
 			return;
 		}
-		if (UnityEngine.Object.FindObjectOfType<GemsStorePanel>())
+		if (FindObjectOfType<GemsStorePanel>())
 		{
-			UnityEngine.Object.FindObjectOfType<GemsStorePanel>().ExitPanel();
+			FindObjectOfType<GemsStorePanel>().ExitPanel();
 			return;
 		}
-		if (UnityEngine.Object.FindObjectOfType<CannotUpgradePanel>())
+		if (FindObjectOfType<CannotUpgradePanel>())
 		{
-			UnityEngine.Object.FindObjectOfType<CannotUpgradePanel>().ExitPanel();
+			FindObjectOfType<CannotUpgradePanel>().ExitPanel();
 			return;
 		}
-		if (UnityEngine.Object.FindObjectOfType<NotEnoughtPanel>())
+		if (FindObjectOfType<NotEnoughtPanel>())
 		{
-			UnityEngine.Object.FindObjectOfType<NotEnoughtPanel>().ExitPanel();
+			FindObjectOfType<NotEnoughtPanel>().ExitPanel();
 			return;
 		}
-		if (UnityEngine.Object.FindObjectOfType<MessagePanel>())
+		if (FindObjectOfType<MessagePanel>())
 		{
-			UnityEngine.Object.FindObjectOfType<MessagePanel>().ExitPanel();
+			FindObjectOfType<MessagePanel>().ExitPanel();
 			return;
 		}
 		switch (currentPage)
@@ -321,7 +321,7 @@ public class UIROOT : MonoBehaviour
 			DeTweenPage(currencyObj);
 			TweenPage(selectionObj);
 			DeTweenPage(busselectionObj);
-			UnityEngine.Object.FindObjectOfType<BusDetail>().DisableButtons();
+			FindObjectOfType<BusDetail>().DisableButtons();
 			// The camera stays on for 0.85 s so the bus view remains visible while the page
 			// animates out.
 			StartCoroutine(DisableAndEnableBusCam(false, 0.85f));
@@ -332,17 +332,17 @@ public class UIROOT : MonoBehaviour
 			break;
 		}
 		// These run after the page change and close popups that opened during it.
-		if (UnityEngine.Object.FindObjectOfType<NotEnoughtPanel>())
+		if (FindObjectOfType<NotEnoughtPanel>())
 		{
-			UnityEngine.Object.FindObjectOfType<NotEnoughtPanel>().ExitPanel();
+			FindObjectOfType<NotEnoughtPanel>().ExitPanel();
 		}
-		if (UnityEngine.Object.FindObjectOfType<ToostPanel>())
+		if (FindObjectOfType<ToostPanel>())
 		{
-			UnityEngine.Object.FindObjectOfType<ToostPanel>().ExitPanel();
+			FindObjectOfType<ToostPanel>().ExitPanel();
 		}
-		if (UnityEngine.Object.FindObjectOfType<GemsStorePanel>())
+		if (FindObjectOfType<GemsStorePanel>())
 		{
-			UnityEngine.Object.FindObjectOfType<GemsStorePanel>().ExitPanel();
+			FindObjectOfType<GemsStorePanel>().ExitPanel();
 		}
 	}
 
@@ -417,7 +417,7 @@ public class UIROOT : MonoBehaviour
 		// The null check keeps a repeated tap from stacking a second panel while one exists.
 		if (!storePanelD)
 		{
-			storePanelD = UnityEngine.Object.Instantiate(storePanelDPref);
+			storePanelD = Instantiate(storePanelDPref);
 			JUIAnimation[] componentsInChildren = storePanelD.GetComponentsInChildren<JUIAnimation>();
 			foreach (JUIAnimation jUIAnimation in componentsInChildren)
 			{
@@ -430,7 +430,7 @@ public class UIROOT : MonoBehaviour
 	{
 		if (!storePanelC)
 		{
-			storePanelC = UnityEngine.Object.Instantiate(storePanelCPref);
+			storePanelC = Instantiate(storePanelCPref);
 			JUIAnimation[] componentsInChildren = storePanelC.GetComponentsInChildren<JUIAnimation>();
 			foreach (JUIAnimation jUIAnimation in componentsInChildren)
 			{
@@ -441,17 +441,17 @@ public class UIROOT : MonoBehaviour
 
 	private void ShowGPlus()
 	{
-		if (UnityEngine.Object.FindObjectOfType<JGplusCaller>())
+		if (FindObjectOfType<JGplusCaller>())
 		{
-			UnityEngine.Object.FindObjectOfType<JGplusCaller>().ShoweButtons();
+			FindObjectOfType<JGplusCaller>().ShoweButtons();
 		}
 	}
 
 	private void HideGplus()
 	{
-		if (UnityEngine.Object.FindObjectOfType<JGplusCaller>())
+		if (FindObjectOfType<JGplusCaller>())
 		{
-			UnityEngine.Object.FindObjectOfType<JGplusCaller>().HideButtons();
+			FindObjectOfType<JGplusCaller>().HideButtons();
 		}
 	}
 
@@ -506,9 +506,9 @@ public class UIROOT : MonoBehaviour
 
 	private void UpdateCurrency()
 	{
-		if (UnityEngine.Object.FindObjectOfType<CurrencyPanel>())
+		if (FindObjectOfType<CurrencyPanel>())
 		{
-			UnityEngine.Object.FindObjectOfType<CurrencyPanel>().UpdateCurrency();
+			FindObjectOfType<CurrencyPanel>().UpdateCurrency();
 		}
 	}
 
@@ -554,7 +554,7 @@ public class UIROOT : MonoBehaviour
 
 	private void BusShopBack()
 	{
-		if (!UnityEngine.Object.FindObjectOfType<NotEnoughtPanel>() && !UnityEngine.Object.FindObjectOfType<ToostPanel>())
+		if (!FindObjectOfType<NotEnoughtPanel>() && !FindObjectOfType<ToostPanel>())
 		{
 			if (busShopIndex > 1)
 			{
@@ -566,7 +566,7 @@ public class UIROOT : MonoBehaviour
 
 	private void BusShopFront()
 	{
-		if (!UnityEngine.Object.FindObjectOfType<NotEnoughtPanel>() && !UnityEngine.Object.FindObjectOfType<ToostPanel>())
+		if (!FindObjectOfType<NotEnoughtPanel>() && !FindObjectOfType<ToostPanel>())
 		{
 			if (busShopIndex < 9)
 			{
@@ -624,7 +624,7 @@ public class UIROOT : MonoBehaviour
 
 	private void PlayGame()
 	{
-		if (!UnityEngine.Object.FindObjectOfType<NotEnoughtPanel>() && !UnityEngine.Object.FindObjectOfType<ToostPanel>() && !UnityEngine.Object.FindObjectOfType<GemsStorePanel>() && !UnityEngine.Object.FindObjectOfType<GemsStorePanel>())
+		if (!FindObjectOfType<NotEnoughtPanel>() && !FindObjectOfType<ToostPanel>() && !FindObjectOfType<GemsStorePanel>() && !FindObjectOfType<GemsStorePanel>())
 		{
 			// Saves the selected bus, a value from 1 to 9, before loading the next scene.
 			PlayerPrefs.SetInt("BusNo", busShopIndex);
@@ -661,7 +661,7 @@ public class UIROOT : MonoBehaviour
 		// Only one toast exists at a time. Repeated taps while it is shown do nothing.
 		if (toastPanel == null)
 		{
-			toastPanel = UnityEngine.Object.Instantiate(toastPanelPref);
+			toastPanel = Instantiate(toastPanelPref);
 			TweenPage(toastPanel);
 		}
 	}
@@ -683,9 +683,9 @@ public class UIROOT : MonoBehaviour
 
 	private void ShowExitPage()
 	{
-		if (UnityEngine.Object.FindObjectOfType<MoreGameAction>())
+		if (FindObjectOfType<MoreGameAction>())
 		{
-			UnityEngine.Object.FindObjectOfType<MoreGameAction>().ShowExitPageByOther();
+			FindObjectOfType<MoreGameAction>().ShowExitPageByOther();
 		}
 	}
 
