@@ -115,7 +115,7 @@ public class GameManger : MonoBehaviour
         if (FindObjectOfType<PausePage>() == null)
         {
 
-            GameObject pageObj = Instantiate(prefPausePage);
+            Instantiate(prefPausePage);
 			pauseBtn.GetComponent<UnityEngine.UI.Image>().enabled =false;
  			
 			// timeScale 0 also freezes WaitForSeconds and Invoke, so stop timers and level
